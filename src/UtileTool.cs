@@ -67,7 +67,8 @@ namespace InfoDiffusion
         public static string getAppPath(string folderPath)
         {
             string basePath = System.AppDomain.CurrentDomain.BaseDirectory;
-            string path = basePath.Substring(0, basePath.IndexOf("\\bin"));
+            int binIndex = basePath.IndexOf("\\bin");    //不在bin下运行（已安装）时用程序所在文件夹
+            string path = binIndex < 0 ? basePath.TrimEnd('\\') : basePath.Substring(0, binIndex);
             path += folderPath;
             return path;
         }

@@ -29,10 +29,12 @@ namespace InfoDiffusion.Tests
         }
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void StartUpReadsTheDefaultSettings(bool shipped)
+        [InlineData(false, "/\\bin\\")]
+        [InlineData(true, "/\\bin\\")]
+        [InlineData(false, "/")] // installed: no bin folder in the path
+        public void StartUpReadsTheDefaultSettings(bool shipped, string baseDirectory)
         {
+            AppContext.SetData("APP_CONTEXT_BASE_DIRECTORY", dir + baseDirectory);
             if (shipped)
                 File.Copy(shippedConfig, ConfigPath);
 
