@@ -285,13 +285,13 @@ namespace InfoDiffusion
                     scrollTime = int.Parse(slidetimeXml.InnerText);
                     XmlElement slidexml = Node.SelectSingleNode("SlideText") as XmlElement;
                     scrollContent = slidexml.InnerText;
+                    new Log().WriteLog("读取xml文件成功！", Log.LogType.File, "UT-308");
                 }
             }
             catch (Exception e)
             {
                 new Log().WriteLog("读取xml文件失败!异常信息:" +e.Message, Log.LogType.File, "UtileTool.cs 232行");
             }
-            new Log().WriteLog("读取xml文件成功！", Log.LogType.File, "UT-308");
         }
 
         /// <summary>

@@ -48,6 +48,18 @@ namespace InfoDiffusion.Tests
         }
 
         [Fact]
+        public void GetXmlMsgWithANonNumberLogsNoSuccess()
+        {
+            File.WriteAllText(ConfigPath, "<Data><TimeLong>abc</TimeLong></Data>");
+
+            UtileTool.GetXmlMsg();
+
+            string log = File.ReadAllText(Directory.GetFiles(dir).Single(f => f != ConfigPath));
+            Assert.Contains("读取xml文件失败", log);
+            Assert.DoesNotContain("读取xml文件成功", log);
+        }
+
+        [Fact]
         public void WriteIntoXmlChangesTheFileAndTheValues()
         {
             UtileTool.CreateXmlFile();
