@@ -91,15 +91,16 @@ namespace InfoDiffusion.HPage
                 foreach (var item in objstr)
                 {
                     string filename = item.ToString().Substring(item.ToString().LastIndexOf("\\") + 1);
-                    // The first file whose name contains "h" becomes the background; the log line
-                    // runs for each file skipped before a match, not only when none matches.
+                    // The first file whose name contains "h" becomes the background; the failure is
+                    // logged once, only when no file matches.
                     if (filename.Contains("h"))
                     {
                         box.Background = new ImageBrush(new BitmapImage(new Uri(item.ToString())));
                         break;
                     }
-                    new Log().WriteLog("获取横版背景图片失败！", Log.LogType.File, "HIndex-01");
                 }
+                if (objstr.Count > 0 && box.Background == null)
+                    new Log().WriteLog("获取横版背景图片失败！", Log.LogType.File, "HIndex-01");
             }
         }
         private void setChildBox()

@@ -82,15 +82,15 @@ namespace InfoDiffusion.VPage
                 {
                     string filename = item.ToString().Substring(item.ToString().LastIndexOf("\\") + 1);
                     // The first file whose name contains "v" becomes the background; a failure is
-                    // logged for every file before a match, so it may be logged even when one is
-                    // found.
+                    // logged once, only when no file matches.
                     if (filename.Contains("v"))
                     {
                         box.Background = new ImageBrush(new BitmapImage(new Uri(item.ToString())));
                         break;
                     }
-                    new Log().WriteLog("获取竖版背景图片失败！", Log.LogType.File, "VIndex-01");
                 }
+                if (objstr.Count > 0 && box.Background == null)
+                    new Log().WriteLog("获取竖版背景图片失败！", Log.LogType.File, "VIndex-01");
             }
         }
 
