@@ -81,15 +81,15 @@ namespace InfoDiffusion
             }
             duration = new Duration(TimeSpan.FromSeconds(second));
             if (text == "") return;
-            Canvas parentcanvs = new Canvas();
-            parentcanvs.Height = 50;
-            parentcanvs.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
-            parentcanvs.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-            parentcanvs.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
-            parentcanvs.SetValue(Panel.ZIndexProperty, 4);
-            parentcanvs.Opacity = 0.75;
-            parentcanvs.Name = "fathercanvas";
-            mygrid.Children.Add(parentcanvs);
+            Canvas parentCanvas = new Canvas();
+            parentCanvas.Height = 50;
+            parentCanvas.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+            parentCanvas.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+            parentCanvas.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
+            parentCanvas.SetValue(Panel.ZIndexProperty, 4);
+            parentCanvas.Opacity = 0.75;
+            parentCanvas.Name = "fathercanvas";
+            mygrid.Children.Add(parentCanvas);
             double width = 0;
             Label txt = new Label();
             txt.Style = this.FindResource("Lab_Num") as Style;
@@ -102,11 +102,11 @@ namespace InfoDiffusion
                 this.UnregisterName(txt.Name);
             }
             this.RegisterName(txt.Name, txt);    //动态创建必须先注册动态创建的控件
-            parentcanvs.Children.Add(txt);
-            parentcanvs.Width = SystemParameters.PrimaryScreenWidth + 2 * width;
-            parentcanvs.Margin = new Thickness(-width, 0, 0, 0);
-            Canvas.SetLeft(txt, parentcanvs.Width - width);
-            Canvas.SetTop(txt, (parentcanvs.ActualHeight - txt.ActualHeight) / 2);
+            parentCanvas.Children.Add(txt);
+            parentCanvas.Width = SystemParameters.PrimaryScreenWidth + 2 * width;
+            parentCanvas.Margin = new Thickness(-width, 0, 0, 0);
+            Canvas.SetLeft(txt, parentCanvas.Width - width);
+            Canvas.SetTop(txt, (parentCanvas.ActualHeight - txt.ActualHeight) / 2);
             myStoryboard = new Storyboard();
             doubleanimation = new DoubleAnimation();
             doubleanimation.From = Canvas.GetLeft(txt);

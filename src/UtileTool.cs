@@ -141,9 +141,9 @@ namespace InfoDiffusion
                         foreach (DirectoryInfo folder in folders)
                         {
                             contentPathList.Add(folder.FullName);
-                            System.Windows.Controls.ColumnDefinition colum = new System.Windows.Controls.ColumnDefinition();
-                            colum.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
-                            grid.ColumnDefinitions.Add(colum);
+                            System.Windows.Controls.ColumnDefinition column = new System.Windows.Controls.ColumnDefinition();
+                            column.Width = new System.Windows.GridLength(1, System.Windows.GridUnitType.Star);
+                            grid.ColumnDefinitions.Add(column);
                         }
 
                     }
@@ -169,7 +169,7 @@ namespace InfoDiffusion
         {
             if (element == null) return;
             Image img = new Image();
-            Border boder = new Border();
+            Border border = new Border();
             Grid panel = new Grid();
             if (element is Image)
             {
@@ -178,8 +178,8 @@ namespace InfoDiffusion
             }
             if (element is Border)
             {
-                boder = element as Border;
-                panel = boder.Parent as Grid;
+                border = element as Border;
+                panel = border.Parent as Grid;
             }
             if (panel == null) return;
             if (panel.Children.Count < 2) return;
@@ -197,11 +197,11 @@ namespace InfoDiffusion
         /// <returns></returns>
         public static List<object> getImgsFromFolder(string path)
         {
-            List<object> imageLsit = null;
+            List<object> imageList = null;
             try
             {
                 string filePath = path;   //源文件夹
-                imageLsit = new List<object>();
+                imageList = new List<object>();
                 string strExt = "";
                 if (Directory.Exists(filePath))
                 {
@@ -213,7 +213,7 @@ namespace InfoDiffusion
                         strExt = Path.GetExtension(fileInfo.FullName);
                         if (strExt.ToLower() == ".jpg" || strExt.ToLower() == ".png")
                         {
-                            imageLsit.Add(fileInfo.FullName);
+                            imageList.Add(fileInfo.FullName);
                         }
                     }
                 }
@@ -222,7 +222,7 @@ namespace InfoDiffusion
             {
                 new Log().WriteLog("获取图片失败！失败信息：" + e.Message, Log.LogType.File, e.StackTrace);
             }
-            return imageLsit;
+            return imageList;
         }
         /// <summary>
         /// 创建xml文件
