@@ -18,8 +18,7 @@ namespace InfoDiffusion
             UtileTool.checkVHPage();//检测屏幕横竖
             UtileTool.CreateXmlFile();   //创建xml文件
             UtileTool.GetXmlMsg();      //获取到时间
-            Application AC = Application.Current;    
-            AC.StartupUri = new Uri("MainWindow.xaml", UriKind.RelativeOrAbsolute);
+            Application.Current.StartupUri = new Uri("MainWindow.xaml", UriKind.RelativeOrAbsolute);
         }
     }
 }

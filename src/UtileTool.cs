@@ -84,12 +84,10 @@ namespace InfoDiffusion
             win.Top = 0.0;
             win.Width = SystemParameters.PrimaryScreenWidth;
             win.Height = SystemParameters.PrimaryScreenHeight;
-            BitmapImage src = new BitmapImage();
             string path = "\\systemIco\\system.ico";
             if (File.Exists(getAppPath(path)))
             {
-                src = GetImage(getAppPath(path));
-                win.Icon = src;
+                win.Icon = GetImage(getAppPath(path));
             }
         }
 
@@ -98,16 +96,16 @@ namespace InfoDiffusion
         /// </summary>
         /// <param name="imagePath"></param>
         /// <returns></returns>
-        public static System.Windows.Media.Imaging.BitmapImage GetImage(string imagePath)
+        public static BitmapImage GetImage(string imagePath)
         {
-            System.Windows.Media.Imaging.BitmapImage image = new System.Windows.Media.Imaging.BitmapImage();
+            BitmapImage image = new BitmapImage();
             try
             {
-                if (System.IO.File.Exists(imagePath) == true)
+                if (File.Exists(imagePath))
                 {
                     image.BeginInit();
-                    image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
-                    using (Stream fs = new MemoryStream(System.IO.File.ReadAllBytes(imagePath)))
+                    image.CacheOption = BitmapCacheOption.OnLoad;
+                    using (Stream fs = new MemoryStream(File.ReadAllBytes(imagePath)))
                     {
                         image.StreamSource = fs;
                         image.EndInit();
@@ -168,17 +166,13 @@ namespace InfoDiffusion
         public static void BringToFront(UIElement element)
         {
             if (element == null) return;
-            Image img = new Image();
-            Border border = new Border();
-            Grid panel = new Grid();
-            if (element is Image)
+            Grid panel = null;
+            if (element is Image img)
             {
-                img = element as Image;
                 panel = img.Parent as Grid;
             }
-            if (element is Border)
+            if (element is Border border)
             {
-                border = element as Border;
                 panel = border.Parent as Grid;
             }
             if (panel == null) return;
@@ -200,12 +194,11 @@ namespace InfoDiffusion
             List<object> imageList = null;
             try
             {
-                string filePath = path;   //源文件夹
                 imageList = new List<object>();
                 string strExt = "";
-                if (Directory.Exists(filePath))
+                if (Directory.Exists(path))
                 {
-                    DirectoryInfo TheFolder = new DirectoryInfo(filePath);
+                    DirectoryInfo TheFolder = new DirectoryInfo(path);
                     FileInfo[] clsFileInfo = TheFolder.GetFiles();
                     clsFileInfo = clsFileInfo.OrderBy(x => x.Name, new FileComparer()).ToArray();
                     foreach (FileInfo fileInfo in clsFileInfo)//遍历文件
