@@ -225,7 +225,7 @@ namespace InfoDiffusion
             // so the label can start fully off the right edge; for a 1920 wide grid and 300 wide
             // text, the canvas is 2520 wide at margin -300 and the label starts at left 2220.
             mycanvas.Width = mygrid.ActualWidth + 2 * width;
-            mycanvas.Margin = new Thickness(0 - width, 0, 0, 0);
+            mycanvas.Margin = new Thickness(-width, 0, 0, 0);
 
             Canvas.SetLeft(text1, mycanvas.Width - width);
 
@@ -234,7 +234,7 @@ namespace InfoDiffusion
             doubleanimation.From = Canvas.GetLeft(text1);
             // The animation ends at -distance on the canvas, which is already shifted left by the
             // text width, and then restarts forever, so Completed never fires.
-            doubleanimation.To = -1 * distance;
+            doubleanimation.To = -distance;
             doubleanimation.Duration = duration;
             
             doubleanimation.RepeatBehavior = RepeatBehavior.Forever;

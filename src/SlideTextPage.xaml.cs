@@ -110,7 +110,7 @@ namespace InfoDiffusion
             myStoryboard = new Storyboard();
             doubleanimation = new DoubleAnimation();
             doubleanimation.From = Canvas.GetLeft(txt);
-            doubleanimation.To = -100;
+            doubleanimation.To = -distance;
             doubleanimation.Duration = duration;
             doubleanimation.RepeatBehavior = RepeatBehavior.Forever;
             myStoryboard.Children.Add(doubleanimation);
