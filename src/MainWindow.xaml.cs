@@ -38,7 +38,6 @@ namespace InfoDiffusion
         private equipmentCheck eq = new equipmentCheck();
         //系统信息
         private MsbBox mb;
-        private ThicknessAnimation tkAction = null;
 
 
         public MainWindow()
@@ -96,7 +95,7 @@ namespace InfoDiffusion
                     checkThread.Abort();
                 }
             }
-            catch (ThreadAbortException thAx)
+            catch (ThreadAbortException)
             {
                 //隐藏提示框
                 this.Dispatcher.Invoke(new Action(() =>
@@ -109,7 +108,7 @@ namespace InfoDiffusion
                         page_VIndexPage_Load();
                 }));
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }

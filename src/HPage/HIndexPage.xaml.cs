@@ -21,7 +21,6 @@ namespace InfoDiffusion.HPage
     {
         private MainWindow _parentWin;
         private int s = 0;
-        private string path;
         private Thread loadThread;
 
 
@@ -149,7 +148,7 @@ namespace InfoDiffusion.HPage
                         }
                     }
                 }
-                catch (ThreadAbortException thAx)
+                catch (ThreadAbortException)
                 {
                     // This runs once on abort; the exception is then re-raised and ends the loop.
                     this.Dispatcher.Invoke(new Action(() =>

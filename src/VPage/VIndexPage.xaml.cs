@@ -17,8 +17,6 @@ namespace InfoDiffusion.VPage
     /// </summary>
     public partial class VIndexPage : Page
     {
-        private static int i = 0;
-
         private MainWindow _parentWin;
         private int s = 0;
         private Thread loadThread;
@@ -145,7 +143,7 @@ namespace InfoDiffusion.VPage
                         }
                     }
                 }
-                catch (ThreadAbortException thAx)
+                catch (ThreadAbortException)
                 {
                     // The abort exception is re-raised after this catch, so playScrollText runs
                     // only once per page load.
